@@ -19,7 +19,7 @@ namespace Bitmap_Conversion
 			// GetCommandLineArgs puts the program path at index 0, so it yields one entry more
 			// than the args parameter.
 			string [] temp = Environment.GetCommandLineArgs();
-			if ( temp.Length < 2 ) 
+			if ( temp.Length < 5 ) 
 			{
 				MessageBox.Show("Not enough arguments");
 				return;
@@ -93,9 +93,8 @@ namespace Bitmap_Conversion
 				Graphics gr = Graphics.FromImage(newSizeBitmap);
 				gr.DrawImage(bitmap, 0, 0, xoff, yoff);
 
-				// GetFormat maps only ".jpeg" to Jpeg, so a ".jpg" output name is renamed first.
-				// This comparison is case-sensitive, so ".JPG" is left as it is.
-				if ( Path.GetExtension(outputFile).CompareTo(".jpg") == 0 )
+				// GetFormat maps only ".jpeg" to Jpeg, so a ".jpg" output name, in any case, is renamed first.
+				if ( Path.GetExtension(outputFile).ToLower().CompareTo(".jpg") == 0 )
 					outputFile = Path.ChangeExtension(outputFile, ".jpeg");
 
 				newSizeBitmap.Save(outputFile, GetFormat(outputFile));
