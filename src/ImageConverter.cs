@@ -42,7 +42,7 @@ namespace Bitmap_Conversion
 			//main bitmap conversion
 			bool flag = false;
 			string extension = Path.GetExtension(inputFile);
-			if(extension == null)
+			if(string.IsNullOrEmpty(extension))
 			{
 				MessageBox.Show("This file has no extension", inputFile);
 				return;
@@ -97,7 +97,13 @@ namespace Bitmap_Conversion
 				if ( Path.GetExtension(outputFile).ToLower().CompareTo(".jpg") == 0 )
 					outputFile = Path.ChangeExtension(outputFile, ".jpeg");
 
-				newSizeBitmap.Save(outputFile, GetFormat(outputFile));
+				ImageFormat format = GetFormat(outputFile);
+				if (format == null)
+				{
+					Console.WriteLine("Conversion Failed!");
+					return;
+				}
+				newSizeBitmap.Save(outputFile, format);
 				Console.WriteLine("Conversion COMPLETED Successfully");
 			}
 			else
@@ -109,12 +115,12 @@ namespace Bitmap_Conversion
 	
 		/// <summary>
 		/// Maps an extension, ignoring case, to an ImageFormat. Both ".icon" and ".ico" give Icon,
-		/// and any unlisted extension returns null.
+		/// and a missing or unlisted extension is told in a message box and returns null.
 		/// </summary>
 		private static ImageFormat GetFormat(string imageType)
 		{
 			string text = Path.GetExtension(imageType);
-			if(text == null)
+			if(string.IsNullOrEmpty(text))
 			{
 				MessageBox.Show("This file has no extension", imageType);
 				return null;
@@ -156,6 +162,7 @@ namespace Bitmap_Conversion
 			{
 				return ImageFormat.Icon;
 			}
+			MessageBox.Show("This file format is not supported", imageType);
 			return null;
 		}
 	}

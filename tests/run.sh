@@ -30,6 +30,8 @@ run in.png photo.JPG 8 6
 check ".JPG output written as .jpeg" '[ $rc = 0 ] && [ ! -e photo.JPG ] && file photo.jpeg | grep -q "JPEG image data.* 8x6"'
 box='^in.txt$' run in.txt bad.bmp 8 6
 check "unsupported input refused" '[ $shown = yes ] && [ $rc = 0 ] && grep -q "Conversion Failed!" out.txt && [ ! -e bad.bmp ]'
+box='^bad.txt$' run in.png bad.txt 8 6
+check "unlisted output format refused" '[ $shown = yes ] && [ $rc = 0 ] && grep -q "Conversion Failed!" out.txt && [ ! -e bad.txt ]'
 box='^OK$' run in.png two.bmp
 check "too few arguments refused" '[ $shown = yes ] && [ $rc = 0 ] && ! grep -q Exception out.txt && [ ! -e two.bmp ]'
 
