@@ -37,7 +37,6 @@ namespace Bitmap_Conversion
 			
 			string inputFile = commandLineArgs[0 + offset];
 			string outputFile = commandLineArgs[1 + offset];
-			inputFile.ToLower();
 
 			//main bitmap conversion
 			bool supported = false;
@@ -73,8 +72,6 @@ namespace Bitmap_Conversion
 
 			if (supported)
 			{
-				string outputExtension = Path.GetExtension(outputFile);
-			
 				Console.WriteLine("Converting  " + Path.GetFileName(inputFile) + " to " + Path.GetFileName(outputFile));
 			
 				Bitmap bitmap = new Bitmap(inputFile);
